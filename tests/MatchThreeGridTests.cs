@@ -41,9 +41,12 @@ public class MatchThreeGridTests
             block.onMatch.AddListener(() => events++);
         }
         Scene.Block(0, 1, 0);
+        var outOfStage = Scene.Block(1, 0, 0);
+        outOfStage.IsInStage = false;
         Scene.Refresh(grid);
         Assert.Equal(3, events);
         Assert.All(row, block => Assert.True(block == null));
+        Assert.True(outOfStage != null);
         Assert.Equal("1 1 1", Amounts());
         Assert.Equal(3, grid.score.Value);
         Assert.Equal(3, grid.clearedCharsCount.Value);
