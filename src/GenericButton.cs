@@ -40,6 +40,14 @@ public abstract class GenericButton : MonoBehaviour
         }
     }
 
+    void OnEnable()
+    {
+        if (this.IsClicked)
+        {
+            this.StartCoroutine("ClearIsClicked");
+        }
+    }
+
     void OnDisable()
     {
         this.StopCoroutine("ClearIsClicked");

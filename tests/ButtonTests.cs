@@ -20,12 +20,16 @@ public class ButtonTests
         Host.Step(0.1f);
         Assert.False(button.IsClicked);
 
+        uiButton.onClick.Invoke();
+        button.gameObject.SetActive(false);
+        button.gameObject.SetActive(true);
+        Host.Step(0.1f);
         button.Interactable = false;
         Assert.False(uiButton.interactable);
         uiButton.onClick.Invoke();
         button.OnPointerDown(null);
         Assert.False(button.IsClicked);
-        Assert.Equal(1, clicks);
+        Assert.Equal(2, clicks);
         Assert.Equal(1, presses);
     }
 }
