@@ -36,14 +36,19 @@ public class SwitchConditionCharBlockShape : SwitchCondition
 
     private void OnEnable()
     {
-        // charBlock must be assigned before this component is enabled, and the handler is attached
-        // only while it is enabled.
-        charBlock.ShapeTypeChanged += HandleShapeTypeChanged;
+        // The handler is attached only while enabled and charBlock is set.
+        if (charBlock != null)
+        {
+            charBlock.ShapeTypeChanged += HandleShapeTypeChanged;
+        }
     }
 
     private void OnDisable()
     {
-        charBlock.ShapeTypeChanged -= HandleShapeTypeChanged;
+        if (charBlock != null)
+        {
+            charBlock.ShapeTypeChanged -= HandleShapeTypeChanged;
+        }
     }
 
     /// <summary>
