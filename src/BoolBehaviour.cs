@@ -27,9 +27,9 @@ public class BoolBehaviour : MonoBehaviour
     }
 
     //Overloaded to allow the use of this type without .Value in comparisons.
-    public static implicit operator bool(BoolBehaviour floatBehaviour)
+    public static implicit operator bool(BoolBehaviour boolBehaviour)
     {
-        return floatBehaviour.Value;
+        return boolBehaviour.Value;
     }
 
     public delegate void BasicEventHandler(BoolBehaviour boolBehaviour);
