@@ -1,5 +1,4 @@
 using UnityEngine.SceneManagement;
-using GameSparks.Api.Messages;
 
 using GameSparks;
 using GameSparks.Api.ResponseBuilders;
